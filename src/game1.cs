@@ -168,10 +168,9 @@ namespace zombie_scroller
 
                     if (MState.LeftButton == ButtonState.Pressed && MLReleased == true)
                     {
-                        // Tested before the decrement, so the empty sound plays only from the
-                        // second dry click on: at 0 the first dry click leaves bullets at -1 and
-                        // plays neither sound.
-                        if (bullets < 0)
+                        // Tested before the decrement, so the empty sound plays on every click
+                        // made with no round left, the first one included.
+                        if (bullets <= 0)
                         {
                             emptyGunshot.Play();
                         }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -142,6 +144,17 @@ namespace zombie_scroller.Tests
             Then(() => Assert.Equal(x - by, Pos(n).X));
         }
 
+        /// <summary>
+        /// How many instances of Game1's sound field MonoGame is playing now.
+        /// </summary>
+        int Playing(string sound)
+        {
+            Type pool = typeof(SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.SoundEffectInstancePool");
+            var playing = (List<SoundEffectInstance>)pool.GetField("_playingInstances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            FieldInfo effect = typeof(SoundEffectInstance).GetField("_effect", BindingFlags.NonPublic | BindingFlags.Instance);
+            return playing.Count(instance => effect.GetValue(instance) == Get<SoundEffect>(sound));
+        }
+
         [Fact]
         public void OnlyAClickNearTheStartButtonBeginsPlay()
         {
@@ -186,6 +199,7 @@ namespace zombie_scroller.Tests
             Then(() => Place(1, 300, 200));
             Click(300, 200, 1, () =>
             {
+                Assert.Equal(1, Playing("emptyGunshot"));
                 Assert.Equal(0, Get<int>("score"));
                 Assert.Equal(2, Get<int>("bulletCount"));
                 Assert.True(Pos(1).X < 300);
