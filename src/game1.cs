@@ -401,9 +401,9 @@ namespace zombie_scroller
                         loss = true;
                     }
 
-                    // Exact equality checks: score rises by at most 3 per click, so a score that
-                    // jumps past 20, 50 or 100 never triggers that step.
-                    if (score == 100)
+                    // Score rises by up to 3 per click, so each step takes effect once the score
+                    // has reached it, whether it landed on the number or stepped over it.
+                    if (score >= 100)
                     {
                         win = true;
                         victory.Play();
@@ -411,11 +411,11 @@ namespace zombie_scroller
                     // Difficulty steps run after the win check in the same frame; the new speed
                     // takes effect next frame, and any already-killed creature 4 or 5 respawns
                     // then.
-                    if(score == 20)
+                    if(score >= 20)
                     {
                         difficulty = 2;
                     }
-                    if(score == 50)
+                    if(score >= 50)
                     {
                         difficulty = 3;
                     }

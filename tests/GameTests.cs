@@ -218,10 +218,12 @@ namespace zombie_scroller.Tests
             {
                 Set("score", 19);
                 Place(1, 300, 200);
+                Place(4, 300, 200);
             });
+            // One click kills creatures 1 and 4 and steps the score over 20.
             Click(300, 200, 1, () =>
             {
-                Assert.Equal(20, Get<int>("score"));
+                Assert.Equal(21, Get<int>("score"));
                 Assert.Equal(2, Get<int>("difficulty"));
             });
             Moves(4, 2);
@@ -247,13 +249,14 @@ namespace zombie_scroller.Tests
         }
 
         [Fact]
-        public void ReachingScore100WinsAndFreezesPlay()
+        public void AKillThatStepsOverScore100WinsAndFreezesPlay()
         {
             Start();
             Then(() =>
             {
                 Set("score", 99);
                 Place(1, 300, 200);
+                Place(4, 300, 200);
             });
             Click(300, 200, 1, () => Assert.True(Get<bool>("win")));
             Click(300, 300, 1, () => Assert.Equal(1, Get<int>("bulletCount")));
