@@ -232,8 +232,14 @@ namespace zombie_scroller.Tests
             {
                 Set("score", 49);
                 Place(1, 300, 200);
+                Place(4, 300, 200);
             });
-            Click(300, 200, 1, () => Assert.Equal(3, Get<int>("difficulty")));
+            // Creatures 1 and 4, both in play now, die on one click that steps over 50.
+            Click(300, 200, 1, () =>
+            {
+                Assert.Equal(51, Get<int>("score"));
+                Assert.Equal(3, Get<int>("difficulty"));
+            });
             Moves(5, 3);
             Play();
         }
