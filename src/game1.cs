@@ -495,9 +495,8 @@ namespace zombie_scroller
                     }
                     _spriteBatch.DrawString(gameFont, "difficulty:" + difficulty.ToString(), new Vector2(50, 100), Color.Black); 
                     _spriteBatch.DrawString(gameFont, "score:" + score.ToString(), new Vector2(50, 50), Color.Black);
-                    // The 25-pixel offset centres the crosshair on the cursor, matching
-                    // crosshairRadius.
-                    _spriteBatch.Draw(crossHairSprite, new Vector2(MState.X - 25, MState.Y - 25), Color.Gray);
+                    // Offsetting by crosshairRadius centres the crosshair on the cursor.
+                    _spriteBatch.Draw(crossHairSprite, new Vector2(MState.X - crosshairRadius, MState.Y - crosshairRadius), Color.Gray);
                     _spriteBatch.End();
                 }
 
