@@ -135,8 +135,8 @@ namespace zombie_scroller
                 {
                     if (MState.LeftButton == ButtonState.Pressed && MLReleased == true)
                     {
-                        float dist2 = Vector2.Distance(buttonpos, MState.Position.ToVector2());
-                        if (dist2 < 200)
+                        float buttonDistance = Vector2.Distance(buttonpos, MState.Position.ToVector2());
+                        if (buttonDistance < 200)
                         {
                             start = true;
                             IsMouseVisible = false;
@@ -177,11 +177,11 @@ namespace zombie_scroller
                         bulletCount++;
                         bullets--;
 
-                        float radsum1 = Vector2.Distance(zombie1.zombiePos, MState.Position.ToVector2());
-                        float radsum2 = Vector2.Distance(zombie2.zombiePos, MState.Position.ToVector2());
-                        float radsum3 = Vector2.Distance(zombie3.zombiePos, MState.Position.ToVector2());
-                        float radsum4 = Vector2.Distance(zombie4.zombiePos, MState.Position.ToVector2());
-                        float radsum5 = Vector2.Distance(zombie5.zombiePos, MState.Position.ToVector2());
+                        float zombie1Distance = Vector2.Distance(zombie1.zombiePos, MState.Position.ToVector2());
+                        float zombie2Distance = Vector2.Distance(zombie2.zombiePos, MState.Position.ToVector2());
+                        float zombie3Distance = Vector2.Distance(zombie3.zombiePos, MState.Position.ToVector2());
+                        float zombie4Distance = Vector2.Distance(zombie4.zombiePos, MState.Position.ToVector2());
+                        float zombie5Distance = Vector2.Distance(zombie5.zombiePos, MState.Position.ToVector2());
 
                         // Hits count only while the gun had a round: bullets of 0 or more after
                         // the decrement means it was at least 1 before.
@@ -192,21 +192,21 @@ namespace zombie_scroller
                             // Creatures 1 to 3 share one else-if chain, so one shot kills at most
                             // one of them; creatures 4 and 5 are tested separately and can die on
                             // the same click as well.
-                            if (radsum1 < zombieRadius)
+                            if (zombie1Distance < zombieRadius)
                             {
                                 zombieDeath.Play();
                                 score++;
                                 numOfZombies--;
                                 zombie1.KillState = true;
                             }
-                            else if (radsum2 < zombieRadius)
+                            else if (zombie2Distance < zombieRadius)
                             {
                                 zombieDeath.Play();
                                 score++;
                                 numOfZombies--;
                                 zombie2.KillState = true;
                             }
-                            else if (radsum3 < zombieRadius)
+                            else if (zombie3Distance < zombieRadius)
                             {
                                 zombieDeath.Play();
                                 score++;
@@ -216,14 +216,14 @@ namespace zombie_scroller
                             // Creatures 4 and 5 are checked even when their difficulty is not
                             // active, so an undrawn creature lying under the cursor can still be
                             // scored.
-                            if (radsum4 < zombieRadius)
+                            if (zombie4Distance < zombieRadius)
                             {
                                 zombieDeath.Play();
                                 score++;
                                 numOfZombies--;
                                 zombie4.KillState = true;
                             }
-                            if (radsum5 < zombieRadius)
+                            if (zombie5Distance < zombieRadius)
                             {
                                 zombieDeath.Play();
                                 score++;
